@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class CameraScript : MonoBehaviour {
+
+	public Transform target;
+	private float startZ;
+
+	private void Start()
+	{
+		this.AddSpeedZ = 0;
+		// Initial z gap to the target, kept constant while following.
+		this.startZ = transform.position.z - target.transform.position.z;
+	}
+
+	public float AddSpeedZ
+	{
+		get;
+		set;
+	}
+	private void Update()
+	{
+	}
+	private void LateUpdate()
+	{
+		Vector3 targetPos = target.transform.position;
+
+		AddSpeedZ = targetPos.x;
+		var borderTrans = targetPos.x;
+		// Offset is x plus up to 0.4, full once |x| reaches 2.8, e.g. x 1.4 gives 1.6.
+		float a = Mathf.Abs(borderTrans) / 2.8f;
+		a = Mathf.Min(1f, a);
+		var inv = (targetPos.x < 0 ? -1f : 1f);
+		float b = (a * inv) * 0.4f;
+		AddSpeedZ += b;
+		transform.position = new Vector3(transform.position.x, transform.position.y,
+		                                 targetPos.z + startZ + AddSpeedZ);
+	}
+}

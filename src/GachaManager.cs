@@ -1,0 +1,23 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no state or behaviour.
+/// </summary>
+public class GachaManager : MonoBehaviour {
+    public GachaManager()
+    {
+    }
+
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
