@@ -67,7 +67,7 @@ public static class Constant {
         string value = PlayerPrefs.GetString(KEY_CURRENT_TIME);
         // An empty string means no time has been saved yet, and that case also counts as due.
         if (value != string.Empty) {
-            List<string> components = value.Split(";");
+            string[] components = value.Split(';');
             int day = Convert.ToInt32(components[0]);
             int hour = Convert.ToInt32(components[1]);
             int minute = Convert.ToInt32(components[2]);
@@ -94,6 +94,10 @@ public static class Constant {
         }
         
         return false;
+    }
+
+    public static int getfps(){
+        return 60;
     }
 
     public static bool isPauseGame(){

@@ -27,6 +27,8 @@ public class Enemy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_animator = GetComponent<Animator> ();
+		FollowScript follow = GetComponent<FollowScript> ();
+		if (follow) follow.speedChase = _speedChase;
 		_moveDis = _distanceMove;
 		_playerCurrentSpeed = SingletonMonoBehaviour<ManagerGame>.Instance._speedMoveVertical;
 		if (_enemiesChild.Count <= 0 && enemyType != EnemyType.Static) {

@@ -78,18 +78,18 @@ public class GachaPlayerController : MonoBehaviour
             }
         }
 
-        // Random.Range with int bounds excludes the maximum, so this first pick is 1 to 10.
-        if (arrCheck.Count < 10)
+        // Random.Range with int bounds excludes the maximum, so this first pick is 1 to 11.
+        if (arrCheck.Count < 11)
         {
-            _imageIndex = UnityEngine.Random.Range(1, 11);
+            _imageIndex = UnityEngine.Random.Range(1, 12);
             for (int i = 0; i < arrCheck.Count; i++)
             {
                 if (_imageIndex == arrCheck[i])
                 {
-                    // On a hit, redraws from 2 to 10, and setting i to -1 restarts the scan
+                    // On a hit, redraws from 2 to 11, and setting i to -1 restarts the scan
                     // against every unlocked id. The loop ends only when the pick is not in
                     // arrCheck, which makes this pick a locked character.
-                    _imageIndex = UnityEngine.Random.Range(2, 11);
+                    _imageIndex = UnityEngine.Random.Range(2, 12);
                     i = -1;
                 }
             }
@@ -98,8 +98,8 @@ public class GachaPlayerController : MonoBehaviour
         {
             if (Constant.CHEAT_SELECT_GACHA)
             {
-                // With 10 or more unlocked, the draw is 1 to 11 under the cheat flag; otherwise
-                // the scene leaves before anything is unlocked.
+                // With all 11 unlocked, the draw is 1 to 11 under the cheat flag; otherwise the
+                // scene leaves before anything is unlocked.
                 _imageIndex = UnityEngine.Random.Range(1, 12);
             }
             else
@@ -110,8 +110,9 @@ public class GachaPlayerController : MonoBehaviour
             }
         }
         bool shortcutCharacter = true;
-        // From 3 unlocked characters on, this roll overrides the pick above. percent is 1 to 99. A
-        // hit resets the chance to 30; a miss raises it by 3, e.g. 30, 33, 36, until a hit.
+        // From 3 unlocked characters on, this roll decides the pick. percent is 1 to 99. A hit
+        // keeps the locked pick above and resets the chance to 30; a miss raises it by 3, e.g. 30,
+        // 33, 36, until a hit.
         if (arrCheck.Count >= 3)
         {
             int percent = UnityEngine.Random.Range(1, 100);
@@ -119,9 +120,6 @@ public class GachaPlayerController : MonoBehaviour
             if (percent <= Constant.getPercentAppearNewChar())
             {
                 Constant.setPercentAppearNewChar(30);
-
-                // This redraw from 1 to 10 ignores arrCheck, so it may land on an owned character.
-                _imageIndex = UnityEngine.Random.Range(1, 11);
             }
             else
             {

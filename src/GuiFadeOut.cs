@@ -22,19 +22,19 @@ public class GuiFadeOut : MonoBehaviour
 	}
 
 	/// <summary>
-	/// FadeIn and FadeOut restart each other forever. The crossfade always takes 3 s, while each
-	/// wait is _timeFade + _timeDelay.
+	/// FadeIn and FadeOut restart each other forever: each crossfade takes _timeFade, then holds
+	/// for _timeDelay.
 	/// </summary>
 	private IEnumerator FadeIn()
 	{
-	    _main.CrossFadeAlpha(1, 3, false);
+	    _main.CrossFadeAlpha(1, _timeFade, false);
 		yield return new WaitForSeconds(_timeFade + _timeDelay);
 		StartCoroutine(FadeOut());
 	}
 
 	private IEnumerator FadeOut()
 	{
-	    _main.CrossFadeAlpha(0, 3, false);
+	    _main.CrossFadeAlpha(0, _timeFade, false);
 		yield return new WaitForSeconds(_timeFade + _timeDelay);
 		StartCoroutine(FadeIn());
 	}

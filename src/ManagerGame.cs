@@ -727,9 +727,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
                     e._speedChase = enemy.speedChase;
                     e._heightZigZag = enemy.heightZigZag;
 
-                    // This reads FollowScript from the prefab, not from the spawned instance, so
-                    // the speed is written to the prefab asset.
-                    FollowScript follow = go.GetComponent<FollowScript>();
+                    FollowScript follow = g.GetComponent<FollowScript>();
                     if (follow)
                     {
                         speedChase = enemy.speedChase;

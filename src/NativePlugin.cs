@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class NativePlugin: MonoBehaviour
+public class NativePlugin: MonoBehaviourWithInit
 {
     protected AndroidJavaObject _androidPlugin;
     private const string ANDROIND_CLASS_NAME_FORMAT = "jp.co.norvetro.FootBallOnIce.{0}";

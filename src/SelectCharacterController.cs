@@ -399,7 +399,7 @@ public class SelectCharacterController : MonoBehaviour
 			    }
 			}
 
-            if (index == 2 && Constant.isUnlockCharacter(2) == true)
+            else if (index == 2 && Constant.isUnlockCharacter(2) == true)
             {
                 const float MAX_SCALE_IN_ICE = 2.26f;
                 const float MIN_SCALE_IN_ICE = 1f;
