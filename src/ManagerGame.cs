@@ -498,6 +498,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             e._speedChase = _currentNewGameBallance.speedChase;
             e.currentIndex = listRandom[i];
             e.currentRow = -1;
+            _enemies.Add(e);
 
             int index = listRandom[i];
             MeshCollider m = _postionNewEnemy[index].GetComponent<MeshCollider>();

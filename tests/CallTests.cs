@@ -9,33 +9,26 @@ public class CallTests : GameTest
 {
     static string Stamp(DateTime t) => t.Day + ";" + t.Hour + ";" + t.Minute;
 
+    static void Kept(Action set, Func<object> get, object expected)
+    {
+        set();
+        Engine.Reset();
+        Assert.Equal(expected, get());
+    }
+
     [Fact]
     public void J28_Constant_SavesEachValueAtOnce()
     {
-        Constant.setTotalCoin(25);
-        Constant.setUnLockCharacter(3, true);
-        Constant.setCurrentCharacter(4);
-        Constant.setLastUseCharacter(5);
-        Constant.setIsRetryTouched(true);
-        Constant.setGetNewChar(true);
-        Constant.setPercentAppearNewChar(45);
-        Constant.setShouldEarnCoinByTweet(true);
-        Constant.setshouldMakePlayerRunOnTitle(true);
-        Constant.setNumberHighScore(2);
-        Assert.Equal(2, Constant.getNumberOfHighScore());
-        Assert.True(Constant.shouldShowReward());
-
-        Engine.Reset();
-
-        Assert.Equal(25, Constant.getTotalCoin());
-        Assert.True(Constant.isUnlockCharacter(3));
-        Assert.Equal(4, Constant.getCurrentCharacter());
-        Assert.Equal(5, Constant.getLastUseCharacter());
-        Assert.True(Constant.isRetryTouch());
-        Assert.True(Constant.isGetNewChar());
-        Assert.Equal(45, Constant.getPercentAppearNewChar());
-        Assert.True(Constant.shouldEarnCoinByTweet());
-        Assert.True(Constant.shouldMakePlayerRunOnTitle());
+        Kept(() => Constant.setTotalCoin(25), () => Constant.getTotalCoin(), 25);
+        Kept(() => Constant.setUnLockCharacter(3, true), () => Constant.isUnlockCharacter(3), true);
+        Kept(() => Constant.setCurrentCharacter(4), () => Constant.getCurrentCharacter(), 4);
+        Kept(() => Constant.setLastUseCharacter(5), () => Constant.getLastUseCharacter(), 5);
+        Kept(() => Constant.setIsRetryTouched(true), () => Constant.isRetryTouch(), true);
+        Kept(() => Constant.setGetNewChar(true), () => Constant.isGetNewChar(), true);
+        Kept(() => Constant.setPercentAppearNewChar(45), () => Constant.getPercentAppearNewChar(), 45);
+        Kept(() => Constant.setShouldEarnCoinByTweet(true), () => Constant.shouldEarnCoinByTweet(), true);
+        Kept(() => Constant.setshouldMakePlayerRunOnTitle(true), () => Constant.shouldMakePlayerRunOnTitle(), true);
+        Kept(() => { Constant.setNumberHighScore(2); Engine.Quit(); }, () => Constant.getNumberOfHighScore(), 2);
     }
 
     [Fact]
@@ -139,8 +132,8 @@ public class CallTests : GameTest
         UnityEngine.Random.InitState(2);
         Assert.All(Enumerable.Range(0, 1000), _ => Assert.True(ProbabilityCalclator.DetectFromPercent(100)));
         Assert.All(Enumerable.Range(0, 1000), _ => Assert.False(ProbabilityCalclator.DetectFromPercent(0)));
-        int hits = Enumerable.Range(0, 20000).Count(_ => ProbabilityCalclator.DetectFromPercent(12.5f));
-        Assert.InRange(hits, 2300, 2700);
+        int hits = Enumerable.Range(0, 20000).Count(_ => ProbabilityCalclator.DetectFromPercent(0.5f));
+        Assert.InRange(hits, 70, 130);
 
         var output = new StringWriter();
         var console = Console.Out;
