@@ -89,8 +89,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string value) => tag == value;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type) => Engine.AddComponent(this, type);
@@ -187,8 +185,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Transform. A child's world position is its parent's plus its
 // local position scaled by the parent's scale; rotations compose.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,7 +11,7 @@ namespace UnityEngine
         Self,
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 _localPosition;
         Quaternion _localRotation = Quaternion.identity;
@@ -36,12 +35,6 @@ namespace UnityEngine
         {
             get { return _localScale; }
             set { _localScale = value; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
@@ -138,7 +131,5 @@ namespace UnityEngine
                 rotation = Quaternion.LookRotation(forward);
             }
         }
-
-        public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
     }
 }
