@@ -242,6 +242,23 @@ public class RunTests : SceneTest
     }
 
     [Fact]
+    public void Rule_ManagerGame_EnemiesLeftBehindAreRemovedInterleavedOnesToo()
+    {
+        UnityEngine.Random.InitState(1);
+        Load("Game");
+        Tap();
+        var extras = Spawned().Where(e => e.currentRow == -1).Take(3).ToList();
+        Assert.NotEmpty(extras);
+        foreach (var e in extras)
+        {
+            e.transform.position = new Vector3(e.transform.position.x, e.transform.position.y, Player.transform.position.z - 10f);
+        }
+        Zigzag(30);
+        Assert.False(ManagerGame.Instance.isGamEnd);
+        Assert.All(extras, e => Assert.True(e == null));
+    }
+
+    [Fact]
     public void Rule_ManagerGame_RowsTakeTheTierOfTheirProjectedScoreInDistinctLanes()
     {
         UnityEngine.Random.InitState(3);
