@@ -120,7 +120,7 @@ public static class Commands
         text.Append("  ").Append(go.name).Append(" (")
             .Append(Vector(go.transform.position)).Append(')');
         var angles = go.transform.eulerAngles;
-        angles = new Vector3(Angle(angles.x), Angle(angles.y), Angle(angles.z));
+        angles = new Vector3(Mathf.DeltaAngle(0, angles.x), Mathf.DeltaAngle(0, angles.y), Mathf.DeltaAngle(0, angles.z));
         if (Vector(angles) != "0, 0, 0")
         {
             text.Append(" rot (").Append(Vector(angles)).Append(')');
@@ -167,12 +167,6 @@ public static class Commands
             }
         }
         return text.ToString();
-    }
-
-    static float Angle(float degrees)
-    {
-        degrees %= 360f;
-        return degrees > 180f ? degrees - 360f : degrees <= -180f ? degrees + 360f : degrees;
     }
 
     static string Vector(Vector3 v)

@@ -135,18 +135,9 @@ public class CallTests : GameTest
         int hits = Enumerable.Range(0, 20000).Count(_ => ProbabilityCalclator.DetectFromPercent(0.5f));
         Assert.InRange(hits, 70, 130);
 
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            Assert.Equal("first", ProbabilityCalclator.DetermineFromDict(new Dictionary<string, float> { { "first", 0f }, { "second", 0f } }));
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Error", output.ToString());
+        string first = null;
+        Assert.Contains("Error", Log(() => first = ProbabilityCalclator.DetermineFromDict(new Dictionary<string, float> { { "first", 0f }, { "second", 0f } })));
+        Assert.Equal("first", first);
     }
 
     [Fact]

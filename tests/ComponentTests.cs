@@ -135,19 +135,9 @@ public class ComponentTests : GameTest
     public void J33_NativePlugin_InitCreatesAndroidPluginInGamePackage()
     {
         new GameObject("AdManager").AddComponent<AdManager>();
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            SingletonMonoBehaviour<AdManager>.Instance.ShowWallAd();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        var log = Log(() => SingletonMonoBehaviour<AdManager>.Instance.ShowWallAd());
 
-        Assert.Contains("jp.co.norvetro.FootBallOnIce.AdPlugin", output.ToString());
-        Assert.Contains("[Ad] wall ad", output.ToString());
+        Assert.Contains("jp.co.norvetro.FootBallOnIce.AdPlugin", log);
+        Assert.Contains("[Ad] wall ad", log);
     }
 }

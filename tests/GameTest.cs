@@ -41,4 +41,23 @@ public abstract class GameTest : IDisposable
     protected static void Tap(string name = null) => Commands.Tap(name, TextWriter.Null);
 
     protected static GameObject Find(string name) => GameObject.Find(name);
+
+    /// <summary>
+    /// What the action writes to the console, as the stand-in's Android side and Debug do.
+    /// </summary>
+    protected static string Log(Action action)
+    {
+        var saved = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(saved);
+        }
+        return log.ToString();
+    }
 }

@@ -6,26 +6,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Helpers for the scene tests: what the stand-in's Android side writes, objects found also when inactive.
+/// Helpers for the scene tests: objects found also when inactive.
 /// </summary>
 public abstract class SceneTest : GameTest
 {
-    protected static string Log(Action action)
-    {
-        var saved = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(saved);
-        }
-        return log.ToString();
-    }
-
     protected static GameObject Any(string name) => Engine.Objects.First(g => g.name == name);
 
     protected static bool Active(string name) => Any(name).activeInHierarchy;
