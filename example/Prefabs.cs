@@ -16,9 +16,9 @@ public static class Prefabs
     public static GameObject TitleShadow;
     public static GameObject TitleIceBlock;
 
-    // Player collider: bottom at the player's own y, so a player at y 0 rests on a platform whose top is 0.
-    public const float PlayerRadius = 0.25f;
-    public const float PlayerHeight = 1f;
+    // Player collider, in the player's centimetres: bottom at the player's own y, so a player at y 0 rests on a platform whose top is 0.
+    public const float PlayerRadius = 25f;
+    public const float PlayerHeight = 100f;
 
     public static void RegisterAll()
     {
@@ -91,7 +91,9 @@ public static class Prefabs
 
     static GameObject MakePlayer(int index)
     {
+        // The player is authored in centimetres, as the ball's bounce range (local z 27 to 45) shows.
         var player = Engine.Prefab("Player_" + index);
+        player.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
         player.tag = "MainPlayer";
         var body = player.AddComponent<Rigidbody>();
         body.useGravity = true;
@@ -102,11 +104,8 @@ public static class Prefabs
         capsule.radius = PlayerRadius;
         capsule.height = PlayerHeight;
 
-        // The model is authored in centimetres, as the ball's bounce range (local z 27 to 45) shows.
-        var model = Child("Model", player, Vector3.zero);
-        model.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
-        Child("Body", model, new Vector3(0f, 50f, 0f));
-        var ball = Child("Ball", model, new Vector3(0f, 20f, 30f));
+        Child("Body", player, new Vector3(0f, 50f, 0f));
+        var ball = Child("Ball", player, new Vector3(0f, 20f, 30f));
         var ballScript = ball.AddComponent<BallScript>();
         var sphere = ball.AddComponent<SphereCollider>();
         sphere.radius = 20f;

@@ -183,13 +183,21 @@ public class RunTests : SceneTest
         Assert.Equal("Die", player.GetComponent<Animator>().state);
         Assert.Contains("SE_Hit_enemy", Engine.Sounds);
         int score = GameManager.Instance.getScore();
-        float z = player.transform.position.z;
+        float z = player.transform.position.z, y = player.transform.position.y;
+        var shadow = Find("PlayerShadow").transform;
+        float shadowZ = shadow.position.z;
         Engine.Play(0.2f);
         Assert.NotEqual(new Vector3(40f, 0f, 0f), Camera.main.transform.eulerAngles);
         Assert.True(player.transform.position.z < z);
+        Assert.InRange(shadow.position.z, shadowZ - 1f, shadowZ);
         Engine.Play(0.5f);
         Assert.Equal("Game", Scene);
-        Engine.Play(3f);
+        while (Scene == "Game")
+        {
+            Engine.Frame();
+            Assert.Equal(y, player.transform.position.y, 2);
+        }
+        Assert.DoesNotContain("SE_Fall", Engine.Sounds);
         Assert.Equal("Result", Scene);
         Assert.Equal(score, CacheData.Entity.CurrentScore);
         Assert.Equal(score, UserData.HighScore);
