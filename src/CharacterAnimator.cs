@@ -17,9 +17,7 @@ public class CharacterAnimator : MonoBehaviour {
 
 	public void jump(){
 		Animator anim = GetComponent<Animator>();
-		// The speed is multiplied rather than set, so each call makes the animation 1.5 times
-		// faster again.
-		anim.speed *= 1.5f;
+		anim.speed = 1.5f;
 
 		// Characters 6 to 8 use the "jump1" state; all the others use "Jump".
 		if (index >= 6 && index <= 8) {

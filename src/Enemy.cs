@@ -50,9 +50,9 @@ public class Enemy : MonoBehaviour {
 		}
 
 		if (_enemiesChild.Count > 1) {
-			// Integer division: with 3 children, 3 / 2 = 1, which gives the range -1.7 to 3.2.
+			// Integer division: with 3 children, 3 / 2 = 1, which gives the range -1.7 to 2.2.
 			float min = -2.2f + _enemiesChild.Count / 2 * 0.5f;
-			float max = 2.7f + _enemiesChild.Count / 2 * 0.5f;
+			float max = 2.7f - _enemiesChild.Count / 2 * 0.5f;
 
 			transform.position = new Vector3 (
 				Mathf.Max (transform.position.x, min), 

@@ -340,12 +340,14 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
                 }
             }
 
-        // An entry with zero enemies moves the start Z by 2 and retries; this recurses until a
-        // table with enemies is selected.
+        // An entry with zero enemies moves the start Z 2 past the furthest enemy and retries; this
+        // recurses until a table with enemies is selected, then the start Z is put back.
         if (_currentNewGameBallance.numberOfEnemy == 0)
         {
-            _startZPostion = _startZPostion + 2;
+            float startZ = _startZPostion;
+            _startZPostion = getLastZOfEnemy() + 2;
             spawnNewEnemy();
+            _startZPostion = startZ;
             return;
         }
 
@@ -612,9 +614,11 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             // start is 200 units. Integer division applies if the fields are int.
             float timeMock = (_currentGameBallance.scoreMock + 1) / scorePerSecond;
             float newZStartPos = Mathf.Abs(timeMock * _speedMoveVertical);
+            float startZ = _startZPostion;
             _startZPostion = newZStartPos;
             LastZCoin = newZStartPos;
             spawnEnemyCall();
+            _startZPostion = startZ;
             return;
         }
 
@@ -749,8 +753,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
     }
 
     /// <summary>
-    /// Returns the furthest enemy Z; with no enemies, or all at Z 0 or below, it falls back to
-    /// _startZPostion.
+    /// Returns the furthest enemy Z, or _startZPostion when that is further.
     /// </summary>
     float getLastZOfEnemy()
     {
@@ -763,7 +766,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             }
         }
 
-        if (f > 0)
+        if (f > _startZPostion)
             return f;
         else
             return _startZPostion;

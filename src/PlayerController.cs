@@ -254,7 +254,7 @@ public class PlayerController : MonoBehaviour {
 		    // turns.
 		    AcceleroMeter *= -1f;
 
-            float direction = AcceleroMeter > 0 ? 1 : -1;
+            float direction = _isMoveLeft ? -1 : 1;
             float rotate = direction < 0 ? _leftRotate : _rightRotate;
             
             transform.DORotate(new Vector3(transform.eulerAngles.x, rotate, transform.eulerAngles.z), 0.25f);
@@ -287,15 +287,15 @@ public class PlayerController : MonoBehaviour {
 
 		// When the velocity opposes the acceleration and is already under 0.15 in size, it snaps
 		// to zero. Acceleration is paused for 0.02 s, then restored at 1.5 times its usual
-		// strength in the same direction, which gives a quick turnaround.
+		// strength in the direction the player faces, which gives a quick turnaround.
 		if (Velocity * AcceleroMeter < 0f && Mathf.Abs(Velocity) < 0.15f && AcceleroMeter != 0) {
-            float factor = AcceleroMeter > 0f ? 1 : -1;
 			AcceleroMeter *= 0f;
 			Velocity = 0;
 			
 			Sequence session = DOTween.Sequence();
 			session.AppendInterval (0.02f);
 			session.AppendCallback (() => {
+                float factor = _isMoveLeft ? -1 : 1;
                 // Speed 10 gives 10 * 1.5 * 1.5 = 22.5 units per second squared, against 15
                 // normally.
                 AcceleroMeter = Mathf.Abs(Speed) * 1.5f * factor * _baseFactor;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -19,9 +20,9 @@ public static class ProbabilityCalclator
         // Scales by the decimals in the printed value so the chance becomes whole counts: 12.5
         // gives all 1000 and hit 125.
         int decimalPlaces = 0;
-        if (percent.ToString().IndexOf(".") > 0)
+        if (percent.ToString(CultureInfo.InvariantCulture).IndexOf(".") > 0)
         {
-            decimalPlaces = percent.ToString().Split('.')[1].Length;
+            decimalPlaces = percent.ToString(CultureInfo.InvariantCulture).Split('.')[1].Length;
         }
         int magnification = (int)Mathf.Pow(10, decimalPlaces);
         int all = 100 * magnification;

@@ -606,11 +606,12 @@ public class SelectCharacterController : MonoBehaviour
 
 		    if (_shouldRunSmooth)
 		    {
+		        // Flings decay by 1% per frame and are not scaled by deltaTime, so how long they
+		        // last depends on frame rate.
+		        _globalDeltaMove *= 0.99f;
 		        foreach (var character in _characters)
 		        {
-		            // Flings decay by 1% per frame and are not scaled by deltaTime, so how long
-		            // they last depends on frame rate.
-		            character.transform.AddPositionX(_globalDeltaMove *= 0.99f);
+		            character.transform.AddPositionX(_globalDeltaMove);
 		        }
 
 		        if (Mathf.Abs(_globalDeltaMove) <= MIN_MOVE_VALUE)

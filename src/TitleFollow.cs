@@ -36,7 +36,10 @@ public class TitleFollow : MonoBehaviour {
 
     void OnDestroy()
     {
-        Destroy(_shadowObj.gameObject);
-        DestroyImmediate(_shadowObj);
+        if (_shadowObj != null)
+        {
+            Destroy(_shadowObj.gameObject);
+            DestroyImmediate(_shadowObj);
+        }
     }
 }

@@ -22,8 +22,8 @@ public static class VectorCalculator
     {
         Vector3 direction = goal - start;
         float distance = direction.magnitude;
-        // Equal points give distance zero and NaN components.
-        Vector3 normalized = direction / distance;
+        // Equal points give distance zero and the zero vector.
+        Vector3 normalized = distance > 0 ? direction / distance : Vector3.zero;
         return normalized;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -134,6 +135,17 @@ public class CallTests : GameTest
         Assert.All(Enumerable.Range(0, 1000), _ => Assert.False(ProbabilityCalclator.DetectFromPercent(0)));
         int hits = Enumerable.Range(0, 20000).Count(_ => ProbabilityCalclator.DetectFromPercent(0.5f));
         Assert.InRange(hits, 70, 130);
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            hits = Enumerable.Range(0, 20000).Count(_ => ProbabilityCalclator.DetectFromPercent(0.5f));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.InRange(hits, 70, 130);
 
         string first = null;
         Assert.Contains("Error", Log(() => first = ProbabilityCalclator.DetermineFromDict(new Dictionary<string, float> { { "first", 0f }, { "second", 0f } })));
@@ -160,5 +172,6 @@ public class CallTests : GameTest
         Assert.Equal(0.6f, dir.x, 4);
         Assert.Equal(0.8f, dir.y, 4);
         Assert.Equal(0f, dir.z, 4);
+        Assert.Equal(Vector3.zero, VectorCalculator.GetDirection(new Vector3(1, 2, 3), new Vector3(1, 2, 3)));
     }
 }

@@ -289,6 +289,49 @@ public class RunTests : SceneTest
         Assert.Empty(Engine.Exceptions);
     }
 
+    // Rank rows before the empty tier project under 30 points (under 60 ahead), the rows after it 60
+    // or more (120 ahead).
+    [Fact]
+    public void Rule_ManagerGame_AnEmptyRankTierWithRowsAheadLeavesAGap()
+    {
+        UnityEngine.Random.InitState(3);
+        Engine.LoadScene("Game");
+        var rows = GameScene.RankRows();
+        var empty = rows[1];
+        empty.numberOfEnemy = 0;
+        rows[1] = empty;
+        ManagerGame.Instance._newBallanceGame = rows;
+        Engine.Frame();
+        var rowZ = Spawned().Where(e => e.currentRow >= 0).GroupBy(e => e.currentRow).Select(g => g.Min(e => e.transform.position.z)).ToList();
+        Assert.Equal(10, rowZ.Count);
+        Assert.Contains(rowZ, z => z < 63f);
+        Assert.DoesNotContain(rowZ, z => z >= 63f && z < 120f);
+    }
+
+    // Start mode's first stage ends at 30 points (60 ahead) and the second, up to 150, is empty: the
+    // next enemy goes where 151 points are reached, 302 ahead.
+    [Fact]
+    public void Rule_ManagerGame_AnEmptyStartStageWithEnemiesAheadLeavesAGap()
+    {
+        StartMode();
+        UnityEngine.Random.InitState(5);
+        Engine.LoadScene("Game");
+        var stages = GameScene.StartModeRows();
+        var first = stages[0];
+        first.scoreMock = 30;
+        stages[0] = first;
+        var empty = stages[1];
+        empty.staticEnemy = new List<EnemyValue>();
+        empty.dynamicEnemy = new List<EnemyValue>();
+        stages[1] = empty;
+        ManagerGame.Instance._ballanceGame = stages;
+        Engine.Frame();
+        var z = Spawned().Select(e => e.transform.position.z).ToList();
+        Assert.Equal(10, z.Count);
+        Assert.Contains(z, v => v < 60f);
+        Assert.DoesNotContain(z, v => v >= 72f && v < 302f);
+    }
+
     [Fact]
     public void Rule_Player_VelocityClampedTo0_52And0_8OfSpeedAndFallEndsAt0_05Below()
     {

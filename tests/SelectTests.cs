@@ -57,6 +57,8 @@ public class SelectTests : SceneTest
         Engine.Play(4f);
         Assert.NotEqual(1, Centre().index);
         Assert.Equal(0f, Centre().transform.position.x, 3);
+        var x = Carousel().Select(c => c.transform.position.x).ToList();
+        Assert.All(x.Skip(1).Zip(x, (b, a) => b - a), gap => Assert.Equal(2f, gap, 3));
         Assert.Equal(5, Carousel().Count);
         Assert.Empty(Engine.Exceptions);
     }
