@@ -41,7 +41,7 @@ public class CoinLabel : MonoBehaviour {
 		if (_currentCoin < Constant.getTotalCoin()) {
 			_timeCountIncraseScore += Time.deltaTime;
 			if (_timeCountIncraseScore >= 0.15f) {
-				SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Coin", 0,1,1);
+				SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_COIN, 0,1,1);
 				_timeCountIncraseScore = 0;
 				_currentCoin ++;
 				UpdateText(_currentCoin);

@@ -34,8 +34,8 @@ public class CoinScript : MonoBehaviour {
 		if (SingletonMonoBehaviour<ManagerGame>.Instance.isGamEnd) {
 			return;
 		}
-		if (collision.gameObject.tag == "MainPlayer") {
-			SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Coin", 0,1,1);
+		if (collision.gameObject.tag == TagName.MAIN_PLAYER) {
+			SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_COIN, 0,1,1);
 			// Removing physics stops later contacts from collecting it again.
 			Destroy(this.GetComponent<Rigidbody>());
 			Destroy(this.GetComponent<BoxCollider>());
@@ -49,7 +49,7 @@ public class CoinScript : MonoBehaviour {
 			particleEffect.transform.position = transform.position;
 			Destroy(particleEffect, 2);
 
-		} else if (collision.gameObject.tag == "Enemy" && _shouldCheckCollideWithMoutain) {
+		} else if (collision.gameObject.tag == TagName.ENEMY && _shouldCheckCollideWithMoutain) {
 			Enemy enemy = collision.gameObject.GetComponent<Enemy>();
 			if (enemy.enemyType == EnemyType.Static) {
 				BoxCollider box = enemy.GetComponent<BoxCollider>();

@@ -74,7 +74,7 @@ public class EndingManager : MonoBehaviour {
 	private void gotoGacha(){
 		// Clamped at 0 so the coin total never goes negative.
 		Constant.setTotalCoin (Mathf.Max(Constant.getTotalCoin () - Constant.COST_PER_GACHA, 0));
-		SingletonMonoBehaviour<SceneNavigator> .Instance.MoveSceneFade("GachaScene");
+		SingletonMonoBehaviour<SceneNavigator> .Instance.MoveSceneFade(SceneName.GACHA_SCENE);
 	}
 
 	private void watchVideoTouched() {

@@ -70,7 +70,7 @@ public class GachaPlayerController : MonoBehaviour
         // Collects the already unlocked character ids, from 1 to 11.
         List<int> arrCheck = new List<int>();
 
-        for (int i = 1; i <= 11; i++)
+        for (int i = 1; i <= Constant.MAX_NUMBER_CHARACTER; i++)
         {
             if (Constant.isUnlockCharacter(i))
             {
@@ -79,7 +79,7 @@ public class GachaPlayerController : MonoBehaviour
         }
 
         // Random.Range with int bounds excludes the maximum, so this first pick is 1 to 11.
-        if (arrCheck.Count < 11)
+        if (arrCheck.Count < Constant.MAX_NUMBER_CHARACTER)
         {
             _imageIndex = UnityEngine.Random.Range(1, 12);
             for (int i = 0; i < arrCheck.Count; i++)
@@ -105,7 +105,7 @@ public class GachaPlayerController : MonoBehaviour
             else
             {
                 DOTween.KillAll();
-                SceneNavigator.Instance.MoveSceneFade("SelectScene");
+                SceneNavigator.Instance.MoveSceneFade(SceneName.SELECT_SCENE);
                 return;
             }
         }
@@ -160,7 +160,7 @@ public class GachaPlayerController : MonoBehaviour
                         // Children tagged WhiteEnem make up the silhouette shown before the
                         // reveal. The other children are the normal look, swapped back in the
                         // reveal step.
-                        if (g.tag == "WhiteEnem")
+                        if (g.tag == TagName.WHITE_ENEM)
                         {
                             g.SetActive(true);
                         }
@@ -213,7 +213,7 @@ public class GachaPlayerController : MonoBehaviour
             {
                 if (g != null)
                 {
-                    if (g.tag == "WhiteEnem")
+                    if (g.tag == TagName.WHITE_ENEM)
                     {
                         g.SetActive(false);
                     }
@@ -242,7 +242,7 @@ public class GachaPlayerController : MonoBehaviour
             {
                 if (g != null)
                 {
-                    if (g.tag == "WhiteEnem")
+                    if (g.tag == TagName.WHITE_ENEM)
                     {
                         g.SetActive(true);
                     }
@@ -284,14 +284,14 @@ public class GachaPlayerController : MonoBehaviour
         }
         seq.AppendCallback(() =>
         {
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Kick");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_KICK);
             _ball.transform.DOMoveZ(7.03f, 0.5f);
             _ball.transform.DORotate(new Vector3(1080, 0, 0), 1, RotateMode.FastBeyond360);
         });
         seq.AppendInterval(0.5f);
         seq.AppendCallback(() =>
         {
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Hit_2");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_HIT_2);
 
             _ball.transform.DOMove(new Vector3(1.58f, 0.55f, 5.72f), 1);
         });
@@ -323,7 +323,7 @@ public class GachaPlayerController : MonoBehaviour
                 {
                     if (g != null)
                     {
-                        if (g.tag == "WhiteEnem")
+                        if (g.tag == TagName.WHITE_ENEM)
                         {
                             g.SetActive(true);
                         }
@@ -357,7 +357,7 @@ public class GachaPlayerController : MonoBehaviour
         {
             Animator iceAnimator = _iceBlock.gameObject.GetComponent<Animator>();
             iceAnimator.Play("breakVer2");
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Crash_Glass");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_CRASH_GLASS);
         });
         seq.AppendInterval(0.0f);
         seq.AppendCallback(() =>
@@ -384,7 +384,7 @@ public class GachaPlayerController : MonoBehaviour
             {
                 if (g != null)
                 {
-                    if (g.tag == "WhiteEnem")
+                    if (g.tag == TagName.WHITE_ENEM)
                     {
                         g.SetActive(false);
                     }
@@ -414,7 +414,7 @@ public class GachaPlayerController : MonoBehaviour
         seq.AppendInterval(0.2f);
         seq.AppendCallback(() =>
         {
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Get");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_GET);
             _currentObj.GetComponent<CharacterAnimator>().jump();
         });
 
@@ -425,7 +425,7 @@ public class GachaPlayerController : MonoBehaviour
             Constant.setLastUseCharacter(Constant.getCurrentCharacter());
             Constant.setCurrentCharacter(_imageIndex);
 
-            SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade("SelectScene");
+            SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade(SceneName.SELECT_SCENE);
         });
 
         yield return new WaitForSeconds(1);

@@ -104,7 +104,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
 
         // The cast assumes the stored int matches a GameMode value; a value outside RANK_MODE and
         // START_MODE spawns nothing in the loop below.
-        _mode = (GameMode)PlayerPrefs.GetInt("key_btnstart_mode");
+        _mode = (GameMode)PlayerPrefs.GetInt(Constant.KEY_BTNSTART_MODE);
         _totalCoin = Constant.getTotalCoin();//lay tong so xu nguoi choi da nhat duoc
 
         // Raises the event once at start so listeners show the saved coin total before any pickup.

@@ -65,7 +65,7 @@ public class PlayerController : MonoBehaviour {
 		if (_isDie || SingletonMonoBehaviour<ManagerGame>.Instance.isGamEnd || _rigidBody == null) {
 			return;
 		}
-        if (collision.gameObject.tag == "Enemy")
+        if (collision.gameObject.tag == TagName.ENEMY)
 		{
 			_ball.shouldRotate = false;
 			_isDie = true;
@@ -85,7 +85,7 @@ public class PlayerController : MonoBehaviour {
 
             if (enemy.enemyType == EnemyType.Static)
             {
-                SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Hit_1");
+                SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_HIT_1);
                 _rigidBody.angularVelocity = new Vector3(0,0,0);
                 // Knock-back opposite the heading, scaled by current speed; updateGameEnd moves by
                 // this and decays it each frame.
@@ -101,7 +101,7 @@ public class PlayerController : MonoBehaviour {
             }
             else
             {
-                SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Hit_enemy");
+                SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_HIT_ENEMY);
                 _rigidBody.angularVelocity = new Vector3(0, 0, 0);
                 _directionTurnOut = -1f * moveDirection * Mathf.Abs(Velocity);
                 SphereCollider sphereCollider = _ball.gameObject.GetComponent<SphereCollider>();
@@ -114,7 +114,7 @@ public class PlayerController : MonoBehaviour {
             // Moves the capsule 60 units back on Z once, after the hit; the shadow follows the
             // collider's bounds centre after game end.
             _collider.center += new Vector3(0, 0, -60);
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Hit_2");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_HIT_2);
 
             StartCoroutine(playMove());
 
@@ -125,7 +125,7 @@ public class PlayerController : MonoBehaviour {
     IEnumerator playMove()
     {
         yield return new WaitForSeconds(0.2f);
-        SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Move");
+        SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_MOVE);
 
     }
 
@@ -170,7 +170,7 @@ public class PlayerController : MonoBehaviour {
 
         // Both branches set the same values, so the stored mode does not change movement at
         // present.
-        GameMode mode = (GameMode)UnityEngine.PlayerPrefs.GetInt("key_btnstart_mode");
+        GameMode mode = (GameMode)PlayerPrefs.GetInt(Constant.KEY_BTNSTART_MODE);
 
         if (mode == GameMode.START_MODE)
         {
@@ -260,8 +260,8 @@ public class PlayerController : MonoBehaviour {
             transform.DORotate(new Vector3(transform.eulerAngles.x, rotate, transform.eulerAngles.z), 0.25f);
             _animator.speed = 3.5f;
 
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Move");
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Kick");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_MOVE);
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_KICK);
 		}
 	}
 
@@ -281,7 +281,7 @@ public class PlayerController : MonoBehaviour {
             _isDie = true;
 			addPhysicforBall();
             changeSceneEnd();
-            SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Fall");
+            SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_FALL);
             _shouldRemoveShadow = true;
         }
 
@@ -385,7 +385,7 @@ public class PlayerController : MonoBehaviour {
         {
             if (this.transform.position.y <= _startY - 0.05f)
             {
-                SingletonMonoBehaviour<SEManager>.Instance.PlaySE("SE_Fall");
+                SingletonMonoBehaviour<SEManager>.Instance.PlaySE(AudioName.SE_FALL);
                 _shouldPlayFallSound = false;
                 _shouldRemoveShadow = true;
             }

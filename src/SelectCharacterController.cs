@@ -163,7 +163,7 @@ public class SelectCharacterController : MonoBehaviour
             {
                 foreach (var child in character.GetChildren())
                 {
-                    if (child.tag == "LockSelect")
+                    if (child.tag == TagName.LOCK_SELECT)
                     {
                         child.SetActive(true);
 						child.transform.localScale = child.transform.localScale * FACTOR_SCALE_ON_THE_ICE;
@@ -171,7 +171,7 @@ public class SelectCharacterController : MonoBehaviour
                     else
                     {
                         child.transform.localScale = child.transform.localScale * FACTOR_SCALE_ON_THE_ICE * FACTOR_SCALE_ICE;
-                        child.transform.AddLoacalPositionX(-7f);
+                        child.transform.AddLoacalPositionX(X_DIS_NEED);
                         child.transform.eulerAngles = new Vector3(child.transform.eulerAngles.x, child.transform.eulerAngles.y, ROTATION_ON_THE_ICE);
                     }
                 }
@@ -195,9 +195,9 @@ public class SelectCharacterController : MonoBehaviour
 		_canTapButton = false;
 	    string nameScene = SceneNavigator.Instance.BeforeSceneName;
 	    // Going back to GachaScene is not allowed; the player goes to Result instead.
-	    if (nameScene == "GachaScene")
+	    if (nameScene == SceneName.GACHA_SCENE)
 	    {
-	        nameScene = "Result";
+	        nameScene = SceneName.RESULT;
 	    }
         SceneNavigator.Instance.MoveSceneFade(nameScene);
     }
@@ -211,7 +211,7 @@ public class SelectCharacterController : MonoBehaviour
 
 		_canTapButton = false;
 
-		SEManager.Instance.PlaySE("SE_select", 0f, 1f, 1f);
+		SEManager.Instance.PlaySE(AudioName.SE_SELECT, 0f, 1f, 1f);
         // Picks whichever slot is nearest the centre now, even if the carousel is still moving.
         setMoveBackObj();
         int index = _currentMiddleObj.GetComponent<Character>().index;
@@ -231,7 +231,7 @@ public class SelectCharacterController : MonoBehaviour
         {
             foreach (var child in _currentMiddleObj.GetChildren())
             {
-                if (child.tag == "LockSelect")
+                if (child.tag == TagName.LOCK_SELECT)
                 {
                     child.SetActive(false);
                 }
@@ -272,7 +272,7 @@ public class SelectCharacterController : MonoBehaviour
         yield return new WaitForSeconds(0.75f);
         character.transform.DOMoveX(-10f, 1f);
         yield return new WaitForSeconds(0.75f);
-        SceneNavigator.Instance.MoveSceneFade("Title");
+        SceneNavigator.Instance.MoveSceneFade(SceneName.TITLE);
     }
 
     private void nextCharacterTouch()
@@ -283,7 +283,7 @@ public class SelectCharacterController : MonoBehaviour
 		}
 		_canTapButton = false;
 
-		SEManager.Instance.PlaySE("SE_Button", 0f, 1f, 1f);
+		SEManager.Instance.PlaySE(AudioName.SE_BUTTON, 0f, 1f, 1f);
 		// Sets a pending shift; Update eases it out over about _durationButton and only then
 		// reopens input.
 		_moveValue = -DISTANCE_BETWEEN_CHARACTER;
@@ -297,7 +297,7 @@ public class SelectCharacterController : MonoBehaviour
 		}
 		_canTapButton = false;
 
-		SEManager.Instance.PlaySE("SE_Button", 0f, 1f, 1f);
+		SEManager.Instance.PlaySE(AudioName.SE_BUTTON, 0f, 1f, 1f);
 		_moveValue = DISTANCE_BETWEEN_CHARACTER;
     }
 
@@ -392,7 +392,7 @@ public class SelectCharacterController : MonoBehaviour
 			    float result_2 = MIN_SCALE_IN_ICE + (MAX_SCALE_IN_ICE - MIN_SCALE_IN_ICE) * factorScale;
 			    foreach (var child in character.GetChildren())
 			    {
-			        if (child.tag != "WhiteEnem" && child.tag != "LockSelect")
+			        if (child.tag != TagName.WHITE_ENEM && child.tag != TagName.LOCK_SELECT)
 			        {
 						child.transform.localScale = new Vector3(result_2, result_2, result_2);
 			        }
@@ -406,7 +406,7 @@ public class SelectCharacterController : MonoBehaviour
                 float result_2 = MIN_SCALE_IN_ICE + (MAX_SCALE_IN_ICE - MIN_SCALE_IN_ICE) * factorScale;
                 foreach (var child in character.GetChildren())
                 {
-                    if (child.tag != "WhiteEnem" && child.tag != "LockSelect")
+                    if (child.tag != TagName.WHITE_ENEM && child.tag != TagName.LOCK_SELECT)
                     {
                         child.transform.localScale = new Vector3(result_2, result_2, result_2);
                     }
@@ -452,7 +452,7 @@ public class SelectCharacterController : MonoBehaviour
                 {
                     foreach (var child in newChar.GetChildren())
                     {
-                        if (child.tag == "LockSelect")
+                        if (child.tag == TagName.LOCK_SELECT)
                         {
                             child.SetActive(true);
 							child.transform.localScale = child.transform.localScale * FACTOR_SCALE_ON_THE_ICE;
@@ -506,7 +506,7 @@ public class SelectCharacterController : MonoBehaviour
                 {
                     foreach (var child in newChar.GetChildren())
                     {
-                        if (child.tag == "LockSelect")
+                        if (child.tag == TagName.LOCK_SELECT)
                         {
                             child.SetActive(true);
 							child.transform.localScale = child.transform.localScale * FACTOR_SCALE_ON_THE_ICE;

@@ -9,13 +9,13 @@ public class SplashManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         StartCoroutine(goToTitle());
-        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene("Title", false);
+        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene(SceneName.TITLE, false);
     }
 
     IEnumerator goToTitle()
     {
         yield return new WaitForSeconds(2.9f);
-        SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade("Title");
+        SingletonMonoBehaviour<SceneNavigator>.Instance.MoveSceneFade(SceneName.TITLE);
     }
 
 	// Update is called once per frame

@@ -43,7 +43,7 @@ public class TitleManager : SingletonMonoBehaviour<TitleManager>
     // Use this for initialization
     void Start()
     {
-        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene("Title", false);
+        SingletonMonoBehaviour<AdManager>.Instance.UpdateAdWithScene(SceneName.TITLE, false);
 
         _titleEn.gameObject.SetActive(false);
         _titleJP.gameObject.SetActive(false);
