@@ -45,7 +45,7 @@ public class CoinScript : MonoBehaviour {
 			SingletonMonoBehaviour<ManagerGame>.Instance.removeCoin(this);
 
 			// The effect shares the coin's parent and is destroyed after 2 seconds.
-			GameObject particleEffect = Instantiate(particle, transform.parent) as GameObject;
+			GameObject particleEffect = Instantiate(particle, transform.parent);
 			particleEffect.transform.position = transform.position;
 			Destroy(particleEffect, 2);
 

@@ -404,8 +404,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
         string s1 = " ";
         for (int i = 0; i < listRandom.Count; i++)
         {
-            var o = Instantiate(_instaneEnemy[1], transform);
-            GameObject g = o as GameObject;
+            GameObject g = Instantiate(_instaneEnemy[1], transform);
             Enemy e = g.GetComponent<Enemy>();
             e.enemyType = EnemyType.Dynamic;
             e._speedChase = _currentNewGameBallance.speedChase;
@@ -493,8 +492,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
         string s1 = " ";
         for (int i = 0; i < listRandom.Count; i++)
         {
-            var o = Instantiate(_instaneEnemy[1], transform);
-            GameObject g = o as GameObject;
+            GameObject g = Instantiate(_instaneEnemy[1], transform);
             Enemy e = g.GetComponent<Enemy>();
             e.enemyType = EnemyType.Dynamic;
             e._speedChase = _currentNewGameBallance.speedChase;
@@ -717,8 +715,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
                     // needs at least five entries.
                     go = _instaneEnemy[1 + (dynamicIndex % 4)];
                 }
-                var o = Instantiate(go, transform);
-                GameObject g = o as GameObject;
+                GameObject g = Instantiate(go, transform);
                 Enemy e = g.GetComponent<Enemy>();
                 e.enemyType = t;
                 e.transform.localScale = e.transform.localScale * scale;
@@ -791,8 +788,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             float d = UnityEngine.Random.Range(1, distance);
             float z = LastZCoin + d;
 
-            var o = Instantiate(_coin, transform);
-            GameObject g = o as GameObject;
+            GameObject g = Instantiate(_coin, transform);
             CoinScript c = g.GetComponent<CoinScript>();
             c.transform.localPosition = new Vector3(x, y, z);
             _coins.Add(c);

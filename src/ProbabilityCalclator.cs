@@ -26,7 +26,7 @@ public static class ProbabilityCalclator
         }
         int magnification = (int)Mathf.Pow(10, decimalPlaces);
         int all = 100 * magnification;
-        int hit = (int)((float)magnification * percent);
+        int hit = (int)(magnification * percent);
 
         // The int Range excludes all, so 100 always hits and 0 never does.
         return Random.Range(0, all) < hit;
@@ -44,7 +44,7 @@ public static class ProbabilityCalclator
 
         foreach (var keyValuePair in targetDict)
         {
-            target.Add(keyValuePair.Key, (float)keyValuePair.Value);
+            target.Add(keyValuePair.Key, keyValuePair.Value);
         }
         return DetermineFromDict<T>(target);
     }

@@ -149,7 +149,7 @@ public class SelectCharacterController : MonoBehaviour
             {
                 number = 1;
             }
-            var character = Instantiate(_prefapsInstance[number - 1], transform) as GameObject;
+            var character = Instantiate(_prefapsInstance[number - 1], transform);
 
             character.gameObject.GetComponent<Character>().index = number;
 
@@ -442,7 +442,7 @@ public class SelectCharacterController : MonoBehaviour
                     number = 1;
                 }
 
-                var newChar = Instantiate(_prefapsInstance[number - 1], transform) as GameObject;
+                var newChar = Instantiate(_prefapsInstance[number - 1], transform);
 
                 newChar.gameObject.GetComponent<Character>().index = number;
 
@@ -496,7 +496,7 @@ public class SelectCharacterController : MonoBehaviour
                     number = MAX_NUMBER_CHARACTER;
                 }
 
-                var newChar = Instantiate(_prefapsInstance[(number - 1)], transform) as GameObject;
+                var newChar = Instantiate(_prefapsInstance[(number - 1)], transform);
 
                 newChar.gameObject.GetComponent<Character>().index = number;
 

@@ -20,7 +20,7 @@ public class TitleFollow : MonoBehaviour {
     void Start ()
     {
         // The shadow is a sibling, not a child, so it has to be destroyed explicitly in OnDestroy.
-        GameObject t = Instantiate(_shadow,transform.parent) as GameObject;
+        GameObject t = Instantiate(_shadow,transform.parent);
         _shadowObj = t.GetComponent<PlayerShadowScript>();
         _shadowObj._target = transform;
         _shadowObj.transform.position = transform.position - new Vector3(0.05f,0.225f,0.4f) ;

@@ -93,7 +93,7 @@ public class TitleManager : SingletonMonoBehaviour<TitleManager>
         {
             string prefabPath = "GenericGamePlay/Prefabs/Player_" + character;
             print(prefabPath);
-            GameObject newPlayer = Instantiate(Resources.Load<GameObject>(prefabPath), transform) as GameObject;
+            GameObject newPlayer = Instantiate(Resources.Load<GameObject>(prefabPath), transform);
             Destroy(newPlayer.GetComponent<Rigidbody>());
             PlayerController pl = newPlayer.GetComponent<PlayerController>();
             if (pl != null)
@@ -193,7 +193,7 @@ public class TitleManager : SingletonMonoBehaviour<TitleManager>
             x = Random.Range(minXLineRight, maxXLineRight);
         }
 
-        GameObject t = Instantiate(_iceBlockPrefab, transform) as GameObject;
+        GameObject t = Instantiate(_iceBlockPrefab, transform);
 
         // The int overload gives whole-number gaps of 3 to 8.
         t.transform.position = new Vector3(x,y, getLastZOfEnemy() + Random.Range(3, 9));
