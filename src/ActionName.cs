@@ -9,10 +9,10 @@ public struct ActionName
     public string jump;
     public string die;
 
-    public ActionName(string a, string b, string c)
+    public ActionName(string walk, string jump, string die)
     {
-        walk = a;
-        jump = b;
-        die = c;
+        this.walk = walk;
+        this.jump = jump;
+        this.die = die;
     }
 }

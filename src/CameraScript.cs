@@ -25,13 +25,12 @@ public class CameraScript : MonoBehaviour {
 		Vector3 targetPos = target.transform.position;
 
 		AddSpeedZ = targetPos.x;
-		var borderTrans = targetPos.x;
 		// Offset is x plus up to 0.4, full once |x| reaches 2.8, e.g. x 1.4 gives 1.6.
-		float a = Mathf.Abs(borderTrans) / 2.8f;
-		a = Mathf.Min(1f, a);
-		var inv = (targetPos.x < 0 ? -1f : 1f);
-		float b = (a * inv) * 0.4f;
-		AddSpeedZ += b;
+		float ratio = Mathf.Abs(targetPos.x) / 2.8f;
+		ratio = Mathf.Min(1f, ratio);
+		var side = (targetPos.x < 0 ? -1f : 1f);
+		float offset = (ratio * side) * 0.4f;
+		AddSpeedZ += offset;
 		transform.position = new Vector3(transform.position.x, transform.position.y,
 		                                 targetPos.z + startZ + AddSpeedZ);
 	}

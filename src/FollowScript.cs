@@ -58,10 +58,10 @@ public class FollowScript : MonoBehaviour {
             t = Mathf.Min (t, 1f);
             var moveHorizon = direct.x * speedChase * Time.deltaTime;
 
-            Vector2 testF = new Vector2 (1, 0);
+            Vector2 moveAxis = new Vector2 (1, 0);
 
-            // testF is (1, 0), so the movement is along x only and z does not change.
-            moveSlow = new Vector3(this.transform.position.x + moveHorizon * testF.x, this.transform.position.y, this.transform.position.z + moveHorizon * testF.y);
+            // moveAxis is (1, 0), so the movement is along x only and z does not change.
+            moveSlow = new Vector3(this.transform.position.x + moveHorizon * moveAxis.x, this.transform.position.y, this.transform.position.z + moveHorizon * moveAxis.y);
 
             float x = Mathf.Abs(player.position.x - this.transform.position.x);
 

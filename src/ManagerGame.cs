@@ -419,12 +419,12 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             // Each enemy is placed at a random point inside the lane's mesh collider bounds,
             // offset forward from the previous furthest enemy.
             float randomX = UnityEngine.Random.Range(m.bounds.min.x + extra, m.bounds.max.x - extra);
-            float mmm = lastZ + UnityEngine.Random.Range(extra, m.bounds.size.z - extra);
+            float randomZ = lastZ + UnityEngine.Random.Range(extra, m.bounds.size.z - extra);
             float y = _totalEnemy % 2 == 0 ? 0.67f : 0.67f;
             e.transform.position = new Vector3(
                 randomX,
                 y,
-                mmm);
+                randomZ);
 
             // Only rows of three or more get a gravity-free Rigidbody, on every other enemy.
             if (listRandom.Count > 2 && i % 2 == 0)
@@ -505,12 +505,12 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
             s1 += index + " ";
             float extra = 0;
             float randomX = UnityEngine.Random.Range(m.bounds.min.x + extra, m.bounds.max.x - extra);
-            float mmm = lastZ + UnityEngine.Random.Range(extra, m.bounds.size.z - extra);
+            float randomZ = lastZ + UnityEngine.Random.Range(extra, m.bounds.size.z - extra);
             float y = _totalEnemy % 2 == 0 ? 0.65f : 0.65f;
             e.transform.position = new Vector3(
                 randomX,
                 y,
-                mmm);
+                randomZ);
 
             if (listRandom.Count >= 2 && i % 2 == 0)
             {

@@ -76,10 +76,10 @@ public class PlayerController : MonoBehaviour {
 			SingletonMonoBehaviour<ManagerGame>.Instance.isGamEnd = true;
             Enemy enemy = collision.gameObject.GetComponent<Enemy>();
 
-            float angel = transform.eulerAngles.y;
+            float angle = transform.eulerAngles.y;
             // Heading from the Y rotation: at 30 degrees this is (0.5, 0.866), the forward
             // direction in the XZ plane.
-            Vector2 moveDirection = new Vector2(Mathf.Sin(Mathf.Deg2Rad * angel), Mathf.Cos(Mathf.Deg2Rad * angel)).normalized;
+            Vector2 moveDirection = new Vector2(Mathf.Sin(Mathf.Deg2Rad * angle), Mathf.Cos(Mathf.Deg2Rad * angle)).normalized;
             
             _shouldTurnOut = true;
 
@@ -292,21 +292,21 @@ public class PlayerController : MonoBehaviour {
 			AcceleroMeter *= 0f;
 			Velocity = 0;
 			
-			Sequence session = DOTween.Sequence();
-			session.AppendInterval (0.02f);
-			session.AppendCallback (() => {
+			Sequence sequence = DOTween.Sequence();
+			sequence.AppendInterval (0.02f);
+			sequence.AppendCallback (() => {
                 float factor = _isMoveLeft ? -1 : 1;
                 // Speed 10 gives 10 * 1.5 * 1.5 = 22.5 units per second squared, against 15
                 // normally.
                 AcceleroMeter = Mathf.Abs(Speed) * 1.5f * factor * _baseFactor;
 			});
 
-			session.AppendInterval (0.15f);
-			session.AppendCallback (() => {
+			sequence.AppendInterval (0.15f);
+			sequence.AppendCallback (() => {
                 _animator.speed = 1.6f;
 			});
 					
-			session.Play ();
+			sequence.Play ();
 		}
 
 		// Clamps the velocity asymmetrically: between -Speed*0.8 and +Speed*0.52.
