@@ -47,7 +47,7 @@ public class GachaTests : SceneTest
     }
 
     [Fact]
-    public void Issue11_Gacha_WithOnlyCharacter11LockedAHitGivesIt()
+    public void Rule_Gacha_WithOnlyCharacter11LockedAHitGivesIt()
     {
         Own(10);
         Constant.setPercentAppearNewChar(99);
@@ -60,7 +60,7 @@ public class GachaTests : SceneTest
     }
 
     [Fact]
-    public void Issue11_Gacha_WithThreeOwnedAHitGivesALockedOneAsNewAMissAnOwnedOne()
+    public void Rule_Gacha_WithThreeOwnedAHitGivesALockedOneAsNewAMissAnOwnedOne()
     {
         bool hit = false, miss = false;
         for (int seed = 0; seed < 12; seed++)

@@ -362,7 +362,7 @@ public class RunTests : SceneTest
     }
 
     [Fact]
-    public void Issue9_EachChaserChasesAtItsTableRowsSpeedInRankMode()
+    public void Rule_ManagerGame_EachChaserChasesAtItsTableRowsSpeedInRankMode()
     {
         UnityEngine.Random.InitState(3);
         Load("Game");
@@ -375,7 +375,7 @@ public class RunTests : SceneTest
     }
 
     [Fact]
-    public void Issue9_EachChaserChasesAtItsStageSpeedInStartModeAndThePrefabKeepsItsOwn()
+    public void Rule_ManagerGame_EachChaserChasesAtItsStageSpeedInStartModeAndThePrefabKeepsItsOwn()
     {
         StartMode();
         UnityEngine.Random.InitState(1254);

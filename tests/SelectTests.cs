@@ -125,7 +125,7 @@ public class SelectTests : SceneTest
     }
 
     [Fact]
-    public void Issue10_Select_Character1ScalesByItsPartsOthersByTheirRoot()
+    public void Rule_Carousel_Character1ScalesByItsPartsOthersByTheirRoot()
     {
         Load("SelectScene");
         Engine.Frame();
