@@ -4,10 +4,6 @@ using UnityEngine;
 /// Holds no state or behaviour.
 /// </summary>
 public class GachaBall : MonoBehaviour {
-	public GachaBall ()
-	{
-	}
-
 	// Use this for initialization
 	void Start () {
 	

@@ -6,10 +6,6 @@ using UnityEngine.UI;
 /// Holds no state or behaviour.
 /// </summary>
 public class GachaManager : MonoBehaviour {
-    public GachaManager()
-    {
-    }
-
 
 	// Use this for initialization
 	void Start () {

@@ -6,10 +6,6 @@ public class NativePlugin: MonoBehaviourWithInit
     protected AndroidJavaObject _androidPlugin;
     private const string ANDROIND_CLASS_NAME_FORMAT = "jp.co.norvetro.FootBallOnIce.{0}";
 
-    public NativePlugin()
-    {
-    }
-
     /// <summary>
     /// The init delegate is not used. The Android object is only created when a class name is
     /// given, formatted into the package's namespace.
