@@ -12,11 +12,9 @@ public class CoinLabel : MonoBehaviour {
 	private float _timeCountIncraseScore;
 	private int _currentCoin;
 
-	string KEY_COIN = "key_totalcoin";
-
 	// Use this for initialization
 	void Start () {
-		UpdateText(PlayerPrefs.GetInt(KEY_COIN));
+		UpdateText(PlayerPrefs.GetInt(Constant.KEY_COIN));
 		if (!_ignoreGameManager && SingletonMonoBehaviour<ManagerGame>.Instance != null)	
 			SingletonMonoBehaviour<ManagerGame>.Instance.onChangeCoin += UpdateText;
 

@@ -73,7 +73,7 @@ public class ManagerGame : SingletonMonoBehaviour<ManagerGame>
     void Start()
     {
         QualitySettings.vSyncCount = 0;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Constant.getfps();
 
         Vector3 pos = _player.transform.position;
         int currentSkin = Constant.getCurrentCharacter();

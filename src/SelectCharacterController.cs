@@ -60,7 +60,7 @@ public class SelectCharacterController : MonoBehaviour
     {
 
         QualitySettings.vSyncCount = 0;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = Constant.getfps();
         float byDefaultRatio = 1.775f;
         float currentRatio = (float) Screen.height / (float) Screen.width;
         // Shrinks the orthographic size as the screen ratio moves away from 1.775, capped at 1, so
